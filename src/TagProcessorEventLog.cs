@@ -606,9 +606,9 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             Int32 hour = (Int32)(dateTimeBlock[2] >> 8) & 0x0000001F;
             Int32 minutes = (Int32)dateTimeBlock[2] & 0x0000003F;
             // The last word holds milliseconds within the minute. For example, 59500 gives 59
-            // seconds. The fractional part divided by 1000 in integer arithmetic is always 0.
+            // seconds and 500000 microseconds.
             Int32 seconds = (Int32)dateTimeBlock[3] / 1000;
-            Int32 microSeconds = (Int32)(dateTimeBlock[3] % 1000) / 1000;
+            Int32 microSeconds = (Int32)(dateTimeBlock[3] % 1000) * 1000;
 
             //If seconds are average of 60 then only 59 has been stored in the device
             if (seconds == DefualtEventReadRequest)
