@@ -1,9 +1,6 @@
 // Stand-in for the MELSALIO host and the IFL12 it talks to over Modbus: answers a driver's requests
-// for one device from a device file, which holds the registers of a simulated IFL12 and the host's
-// settings. One item a line, '#' starts a comment:
-//   <address>: <value> <value> ...   registers from <address> on; decimal or 0x hex, signed or not
-//   <address>: "text"                ASCII, two characters to a register, high byte first
-//   <name> = <text>                  a host setting, such as Nom.CustomProperty1, 28999 or clock
+// for one device from a device file (the README gives its format), which holds the registers of a
+// simulated IFL12 and the host's settings.
 namespace MELSALIO.DataAcquisition.Udf.Plugins
 {
     using System;
