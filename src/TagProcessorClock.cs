@@ -66,6 +66,10 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             // Seconds are sent as milliseconds; 59 s becomes 59000, which overflows a short and is
             // stored as a negative value.
             values[3] = (short) (time.Second * 0x3e8);
+            if (doNotExecute)
+            {
+                return new ResultFromPluginJustStatus(CompletionStatus.OK);
+            }
             ResultToPlugin response = device.Send(new RequestFromPluginModbusWrite(ModbusPrimaryDataType.SIGNED_INTEGER16, 0x133, values));
             if (!response.IsOkay)
             {

@@ -52,12 +52,14 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12.Tests
             Assert.Equal(CompletionStatus.NOT_DONE_ID_NOT_VALID, host.Tag("PowerCycleCount").ReadValue(host).Status);
         }
 
-        [Fact]
-        public void SynchronizeClock_WritesTheHostTimeIntoFourRegisters()
+        [Theory]
+        [InlineData(false, new short[] { 26, 0x030C, 0x0A14, unchecked((short) 59000) })]
+        [InlineData(true, new short[] { 0, 0, 0, 0 })]
+        public void SynchronizeClock_WritesTheHostTimeIntoFourRegisters(bool doNotExecute, short[] clock)
         {
             SimulatedDevice host = Host.Start(Clock, "0x133: 0 0 0 0");
-            Assert.True(host.Tag("clock").SynchronizeClock(host, null, true, false, false, null, null).IsOkay);
-            Assert.Equal(new short[] { 26, 0x030C, 0x0A14, unchecked((short) 59000) }, host.Registers(0x133, 4));
+            Assert.True(host.Tag("clock").SynchronizeClock(host, null, true, false, doNotExecute, null, null).IsOkay);
+            Assert.Equal(clock, host.Registers(0x133, 4));
         }
 
         [Theory]
