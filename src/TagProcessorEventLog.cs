@@ -577,6 +577,11 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                             effectValue));
                     }
                 }
+                else
+                {
+                    // An empty slot is skipped whole, so the records after it stay aligned.
+                    dataBlockIndex += RecordLength - 1;
+                }
             }
             return eventRecords.ToArray();
         }
