@@ -232,9 +232,9 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                             // If records are received then calculat the missed count.
                             if (records != null && records.Length > 0)
                             {
-                                // The missed count is the device's event count minus the records
-                                // parsed in this poll.
-                                eventsMissed = ActualNumberOfEvents - records.Length;
+                                // The missed count is the records requested in this poll minus the
+                                // records parsed.
+                                eventsMissed = PendingEventCount - records.Length;
                             }
                         }
                     }
