@@ -77,7 +77,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         /// It stores in high order(17-32)bits of cookie value.
         /// When plugin ask device to read data then it loads from high 16 bit then starts reading from that postion.
         /// </summary>
-        private static ulong _lastKnownRecordCookie = 0;
+        private ulong _lastKnownRecordCookie = 0;
         #endregion
 
         #region Properties
@@ -181,8 +181,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             ulong cookie;
             if (cookiesUsed.Cookies != null && cookiesUsed.Cookies.TryGetValue(IFL12EventEntryType, out cookie))
             {   
-                // Replaces the whole shared cookie with the stored value. The field is static, so
-                // every instance of this class in the process sees this value.
+                // Replaces the whole cookie with the stored value.
                 _lastKnownRecordCookie = cookie;
                 LastKnownEventNumber = GetLastPositionFromCookie();
             }
@@ -846,7 +845,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         /// Stores the log positon in the class memeber for next pool time make plugin help to reply.
         /// </summary>
         /// <param name="value">log  position value to store.</param>
-        private static void StoreLastPositionToCookie(UInt16 value)
+        private void StoreLastPositionToCookie(UInt16 value)
         {
             // Keeps every bit of the cookie except bits 32-47, then puts the entry number there.
             // For example, cookie 0x0000000000000005 with value 7 becomes 0x0000000700000005. The
@@ -859,7 +858,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         /// Retrive the last event-log postion which has been delivered to core or caller.
         /// </summary>
         /// <returns>returns the log postion.</returns>
-        private static UInt16 GetLastPositionFromCookie()
+        private UInt16 GetLastPositionFromCookie()
         {
             // Returns bits 32-47 of the cookie, the same field StoreLastPositionToCookie writes. A
             // missing or zero cookie yields 0, which GetEventCountAndEventStartAddress treats as
