@@ -351,10 +351,10 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                         // Get the correct record byte start position to downLoad, 
                         if (LastKnownEventNumber == MaxEntryNumber) //Check that LEK is the last entry number
                         {
-                            // Only when the last known entry is the top entry number. The start is
-                            // moved past MostRecentEventNumber records, and the count is
-                            // recomputed, again to MostRecentEventNumber.
-                            startOffSetAddress += (totalRecordsCount * RecordLength);
+                            // Only when the last known entry is the top entry number. Numbering
+                            // restarted at 1, so the new records start at the first slot, and the
+                            // count is recomputed, again to MostRecentEventNumber.
+                            startOffSetAddress = EventRecordStartAddress;
 
                             //Set pendingEvents to yet to read event records
                             totalRecordsCount = MaxEntryNumber - (MaxEntryNumber - MostRecentEventNumber);
