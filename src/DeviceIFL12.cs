@@ -40,7 +40,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             }
             if (tag.StartsWith("Label_", StringComparison.Ordinal))
             {
-                return TagProcessorLabels.GetProcesssor();
+                return TagProcessorLabels.GetProcessor();
             }
             // Returns null for any other tag.
             return null;

@@ -20,7 +20,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         /// One shared instance serves every Label_ tag, because the tag is passed in on each
         /// ReadLabel call.
         /// </summary>
-        internal static TagProcessor GetProcesssor()
+        internal static TagProcessor GetProcessor()
         {
             if (s_me == null)
             {
@@ -37,13 +37,13 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                 return new ResultFromPluginBoolean(CompletionStatus.NOT_DONE_TAG_WRONG_FORMAT, false);
             }
             string[] parts = tag.Split(new char[] { '_' });
-            int result = 0;
-            if (int.TryParse(parts.Last<string>(), out result))
+            int channel;
+            if (int.TryParse(parts.Last(), out channel))
             {
                 // Channel numbers start at 1: channel 1 maps to 0x2af8 and channel 3 to 0x2af8 +
                 // 60. Channel 0 or a negative number wraps below the start address through the
                 // ushort cast.
-                ushort nameAddress = (ushort) ((ChannelNameStartAddress + (result * Dif_BetweenNameAddress)) - Dif_BetweenNameAddress);
+                ushort nameAddress = (ushort) ((ChannelNameStartAddress + (channel * Dif_BetweenNameAddress)) - Dif_BetweenNameAddress);
                 ResultToPlugin response = device.Send(new RequestFromPluginModbusRead(nameAddress, 9));
                 if (!response.IsOkay)
                 {
@@ -54,11 +54,11 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                 {
                     // parts[1] is the second underscore-separated field of the tag, so a tag with
                     // no underscore throws here.
-                    return new ResultFromPluginString(parts[1].ToString() + "@!!DeviceName!!_" + ascii);
+                    return new ResultFromPluginString(parts[1] + "@!!DeviceName!!_" + ascii);
                 }
                 // A blank channel name falls back to a generated label built from the parsed
                 // channel number.
-                return new ResultFromPluginString(parts[1].ToString() + "@!!DeviceName!!_CHANNEL - " + result);
+                return new ResultFromPluginString(parts[1] + "@!!DeviceName!!_CHANNEL - " + channel);
             }
             return new ResultFromPluginJustStatus(CompletionStatus.NOT_DONE_ID_NOT_VALID);
         }
