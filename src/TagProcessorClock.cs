@@ -13,10 +13,10 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId="0")]
         public override ResultFromPlugin ReadValue(IDevice device)
         {
-            ResultToPlugin response = null;
+            ResultToPlugin response;
             if (base.Tag == "PowerCycleCount")
             {
-                response = device.Send(new RequestFromPluginModbusRead(0x7d5, 2));
+                response = device.Send(new RequestFromPluginModbusRead(DeviceIFL12.PowerCycleCountAddress, 2));
             }
             else
             {
@@ -32,9 +32,9 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             // when the device reports uint.MaxValue.
             if ((powerCycleCount != uint.MaxValue) && (powerCycleCount != ((DeviceIFL12) device.Device).PowerCycleCount) && ((DeviceIFL12) device.Device).IsTimesyncPerformed && this.PerformCustomTimeSync(device))
             {
-                (((DeviceIFL12) device.Device)).PowerCycleCount = powerCycleCount;
+                ((DeviceIFL12) device.Device).PowerCycleCount = powerCycleCount;
             }
-            return new ResultFromPluginDouble(CompletionStatus.OK, (double) powerCycleCount);
+            return new ResultFromPluginDouble(CompletionStatus.OK, powerCycleCount);
         }
 
         [SuppressMessage("Microsoft.Performance", "CA1822:MarkMembersAsStatic")]
@@ -59,18 +59,16 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             values[0] = (short) (time.Year % 100);
             values[1] = (short) time.Month;
             // Month goes in the high byte and day in the low byte, so 12 March becomes 0x030C.
-            values[1] = (short) ((values[1] << 8) + ((short) time.Day));
-            int hourMinute = time.Hour;
-            hourMinute = (hourMinute << 8) + time.Minute;
-            values[2] = (short) hourMinute;
+            values[1] = (short) ((values[1] << 8) + time.Day);
+            values[2] = (short) ((time.Hour << 8) + time.Minute);
             // Seconds are sent as milliseconds; 59 s becomes 59000, which overflows a short and is
             // stored as a negative value.
-            values[3] = (short) (time.Second * 0x3e8);
+            values[3] = (short) (time.Second * 1000);
             if (doNotExecute)
             {
                 return new ResultFromPluginJustStatus(CompletionStatus.OK);
             }
-            ResultToPlugin response = device.Send(new RequestFromPluginModbusWrite(ModbusPrimaryDataType.SIGNED_INTEGER16, 0x133, values));
+            ResultToPlugin response = device.Send(new RequestFromPluginModbusWrite(ModbusPrimaryDataType.SIGNED_INTEGER16, DeviceIFL12.DeviceClockAddress, values));
             if (!response.IsOkay)
             {
                 return new ResultFromPluginJustStatus(response.Status);
