@@ -26,7 +26,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
 
         // Others
         private const int RecordLength = 12;
-        private const int DefualtEventReadRequest = 60;
+        private const int DefaultEventReadRequest = 60;
         private const int NumberOfRecordsInBlock = 10;
         private const ushort HistorySize = 240;
         private const ushort MaxEntryNumber = 65535;
@@ -144,7 +144,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         /// <returns>return the status about retriving the log configuration.</returns>
         public override ResultFromPlugin InitializeLogConfiguration(IDevice device)
         {
-            return RetriveCookieFromTranslator(device);
+            return RetrieveCookieFromTranslator(device);
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         /// </summary>
         /// <param name="device">that contains device data and required by plugin to read data from.</param>
         /// <returns>returns either success or failure in case of read failure.</returns>
-        private ResultFromPlugin RetriveCookieFromTranslator(IDevice device)
+        private ResultFromPlugin RetrieveCookieFromTranslator(IDevice device)
         {
             // Read(send request and than get response) Log Configuration such as alarm, log etc.
             ResultToPlugin results = device.Send(new RequestFromPluginLogInfo(null, new Int32[] { IFL12EventEntryType }));
@@ -198,7 +198,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             Int32 eventsMissed = 0;
 
             // initialize valur from device.
-            status = RetriveCookieFromTranslator(device).Status;
+            status = RetrieveCookieFromTranslator(device).Status;
 
             // if not okay then return.
             if (status != CompletionStatus.Okay)
@@ -216,13 +216,13 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                     if ((ActualNumberOfEvents != 0) && (MostRecentEventNumber != 0) && (LastKnownEventNumber != MostRecentEventNumber))
                     {
                         // Genrate request to read the event records from device.
-                        RequestFromPlugin[] newEventGenrationRequest = GetNewRecordRequest();
+                        RequestFromPlugin[] newRecordRequests = GetNewRecordRequest();
 
                         // If new event record is genrated then ask device to read, but send multiple request all at once.
-                        if (newEventGenrationRequest.Length > 0)
+                        if (newRecordRequests.Length > 0)
                         {
                             // Request device with new event records to read.
-                            ResultSetToPlugin results = device.Send(new RequestSetFromPlugin(newEventGenrationRequest));
+                            ResultSetToPlugin results = device.Send(new RequestSetFromPlugin(newRecordRequests));
 
                             // Proccess the server response and convert raw data to dictionary type.
                             // Values of type (time, Dictionary{tag, value})
@@ -295,7 +295,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             PendingEventCount = totalCounts.Key;  // In case of max value we need to store this befor modifying
             UInt16 startEventRecordAddress = (UInt16)totalCounts.Value;
 
-            Int32 tempEventCount;
+            Int32 remainingEventCount;
 
             //update records request
             for (Int32 i = 0; i < (PendingEventCount / NumberOfRecordsInBlock); i++)
@@ -306,10 +306,10 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             }
 
             // The remaining records that don't fill a full block go into one final shorter read.
-            tempEventCount = PendingEventCount % NumberOfRecordsInBlock;
-            if (tempEventCount > 0)
+            remainingEventCount = PendingEventCount % NumberOfRecordsInBlock;
+            if (remainingEventCount > 0)
             {
-                UInt16 length = (UInt16)(tempEventCount * RecordLength);
+                UInt16 length = (UInt16)(remainingEventCount * RecordLength);
                 eventDataRequests.Add(new RequestFromPluginModbusRead(startEventRecordAddress, length));
             }
 
@@ -340,13 +340,13 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                     // Get the no of records to downLoad
                     if (LastKnownEventNumber > HistorySize)
                     {
-                        // The difference c - b equals LastKnownEventNumber -
+                        // The difference eventMRE - eventLEK equals LastKnownEventNumber -
                         // MostRecentEventNumber, so totalRecordsCount ends up equal to
-                        // MostRecentEventNumber. For example, LKE 65000 and MRE 5 give b = 535, c
-                        // = 65530 and a total of 65000 - 64995 = 5.
-                        Int32 b = MaxEntryNumber - LastKnownEventNumber; //0 + LEK = 1
-                        Int32 c = MaxEntryNumber - MostRecentEventNumber; //0 + MRE = 1
-                        totalRecordsCount = LastKnownEventNumber - (c - b);
+                        // MostRecentEventNumber. For example, LKE 65000 and MRE 5 give eventLEK =
+                        // 535, eventMRE = 65530 and a total of 65000 - 64995 = 5.
+                        Int32 eventLEK = MaxEntryNumber - LastKnownEventNumber; //0 + LEK = 1
+                        Int32 eventMRE = MaxEntryNumber - MostRecentEventNumber; //0 + MRE = 1
+                        totalRecordsCount = LastKnownEventNumber - (eventMRE - eventLEK);
 
                         // Get the correct record byte start position to downLoad, 
                         if (LastKnownEventNumber == MaxEntryNumber) //Check that LEK is the last entry number
@@ -375,7 +375,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                 }
 
                 //BUG #7528: Limit the Event Count to upto 60 records
-                totalRecordsCount = totalRecordsCount > DefualtEventReadRequest ? DefualtEventReadRequest : totalRecordsCount;
+                totalRecordsCount = totalRecordsCount > DefaultEventReadRequest ? DefaultEventReadRequest : totalRecordsCount;
             }
             else if ((ActualNumberOfEvents == HistorySize) && (MostRecentEventNumber > HistorySize))
             {
@@ -392,7 +392,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                     totalRecordsCount = MostRecentEventNumber > HistorySize ? HistorySize - recentRecordsCount : ActualNumberOfEvents;
 
                     //BUG #7528: Limit the Event Count to upto 60 records
-                    totalRecordsCount = totalRecordsCount > DefualtEventReadRequest ? DefualtEventReadRequest : totalRecordsCount;
+                    totalRecordsCount = totalRecordsCount > DefaultEventReadRequest ? DefaultEventReadRequest : totalRecordsCount;
 
                     //BUG #7606: Set the start position of the audit to start from where Most recent event+1
                     startOffSetAddress = startOffSetAddress + (recentRecordsCount * RecordLength);
@@ -429,7 +429,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                     }
 
                     //BUG #7528: Limit the Event Count to upto 60 records
-                    totalRecordsCount = totalRecordsCount > DefualtEventReadRequest ? DefualtEventReadRequest : totalRecordsCount;
+                    totalRecordsCount = totalRecordsCount > DefaultEventReadRequest ? DefaultEventReadRequest : totalRecordsCount;
 
                     // Index 240 is one past the last slot, so it wraps to slot 0.
                     baseIndex = baseIndex == HistorySize ? 0 : baseIndex;
@@ -504,9 +504,9 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                 // than PendingEventCount records need.
                 if (dataBlock.Length == dataBlockIndex) { break; }
 
-                UInt16 dateTimeIndex = 0;
+                UInt16 entryNumber = 0;
                 UInt16[] dateTimeData = new UInt16[4];
-                UInt16 eventRecordStatusHi = 0;
+                UInt16 eventRegisterAddress = 0;
                 UInt16 eventRecordStatusLow = 0;
                 UInt16[] eventRecordValue = new UInt16[4];
                 UInt16 eventRecordIndex = 0;
@@ -514,10 +514,10 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                 // IFL12 Event Record starts with the entry number. 
                 // 0 means is no event.
                 // therefore if first value in data block contains 0 then ignor.
-                if ((dateTimeIndex = (UInt16)dataBlock[dataBlockIndex++]) != 0)
+                if ((entryNumber = (UInt16)dataBlock[dataBlockIndex++]) != 0)
                 {
                     // Record it in the setHistory to track the position where we are left
-                    StoreLastPositionToCookie(dateTimeIndex);
+                    StoreLastPositionToCookie(entryNumber);
 
                     // Retrieve From the every log, date and time data in form of UInt16
                     for (int j = 0; j < 4; j++)
@@ -527,7 +527,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
 
                     // Check for the high low plug-in 
                     eventRecordStatusLow = (UInt16)dataBlock[dataBlockIndex++];
-                    eventRecordStatusHi = (UInt16)dataBlock[dataBlockIndex++];
+                    eventRegisterAddress = (UInt16)dataBlock[dataBlockIndex++];
                     for (int j = 0; j < 4; j++)
                     {
                         eventRecordValue[j] = (UInt16)dataBlock[dataBlockIndex++];
@@ -537,12 +537,12 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                     //BUG#7496: reported timestamp is incorrect for the entries in the eventlog 
                     Timestamp eventTimestamp = GetEventTimestamp(device.GetTimesyncInfo(), dateTimeData);
                     // The status-high word is passed as the register address the event refers to.
-                    string effectHandle = GetEventCause(eventRecordStatusHi, eventRecordValue);
-                    string causeName = GetEventCauseValue(eventRecordStatusHi, eventRecordValue);
-                    string effectName = GetEventEffect(eventRecordStatusHi);
-                    string effectValue = GetEventEffectValue(eventRecordStatusHi, eventRecordValue);
+                    string causeHandle = GetEventCause(eventRegisterAddress, eventRecordValue);
+                    string causeValue = GetEventCauseValue(eventRegisterAddress, eventRecordValue);
+                    string effectHandle = GetEventEffect(eventRegisterAddress);
+                    string effectValue = GetEventEffectValue(eventRegisterAddress, eventRecordValue);
 
-                    string eventPriority = effectName;
+                    string eventPriority = effectHandle;
                     // IFL12 Index nuber is odd for event ON and its even for event OFF.
                     if ((eventRecordIndex % 2) == 1)
                     {
@@ -555,9 +555,9 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                             22u,
                             0,
                             eventPriority,
+                            "H:" + causeHandle,
+                            causeValue,
                             "H:" + effectHandle,
-                            causeName,
-                            "H:" + effectName,
                             effectValue));
                     }
                     else
@@ -570,9 +570,9 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                             38u,
                             0,
                             eventPriority,
+                            "H:" + causeHandle,
+                            causeValue,
                             "H:" + effectHandle,
-                            causeName,
-                            "H:" + effectName,
                             effectValue));
                     }
                 }
@@ -615,14 +615,14 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             Int32 microSeconds = (Int32)(dateTimeBlock[3] % 1000) * 1000;
 
             //If seconds are average of 60 then only 59 has been stored in the device
-            if (seconds == DefualtEventReadRequest)
+            if (seconds == DefaultEventReadRequest)
             {
                 seconds = 0;
                 minutes += 1;
             }
 
             //If minutes are average of 60 then only 59 has been stored in the device
-            if (minutes == DefualtEventReadRequest)
+            if (minutes == DefaultEventReadRequest)
             {
                 minutes = 0;
                 hour += 1;
@@ -738,9 +738,9 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         {
             // Any exact known status maps to one cause handle. Other values, including combined
             // bits, map to 30000.
-            UInt32 DeviceStatus = ModbusUtilities.GetUInt32(eventValue, 2); // IFL12 event registers
+            UInt32 deviceStatus = ModbusUtilities.GetUInt32(eventValue, 2); // IFL12 event registers
 
-            switch ((AlarmStatus)DeviceStatus)
+            switch ((AlarmStatus)deviceStatus)
             {
                 case AlarmStatus.NOALARM:
                 case AlarmStatus.TRANSIENTALARM:
@@ -773,11 +773,11 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             {
                 // Get LastKnowState index 
                 // Note the Index is not avaliable only the LastKnowState Name
-                int lastketindex = (regAddress - StatusStartAddress) / 2;
+                int statusSlotIndex = (regAddress - StatusStartAddress) / 2;
                 // Maps each two-register status slot to a resistance address. For example, 1112
                 // gives 10000, 1114 gives 10002, and 1134 gives 10022. Odd addresses round down to
                 // the same slot.
-                return (10000 + (lastketindex * 2)).ToString(); //10000, 10002, ..., 10022
+                return (10000 + (statusSlotIndex * 2)).ToString(); //10000, 10002, ..., 10022
             }
             else if ((regAddress >= ResistanceStartAddress) && (regAddress <= ResistanceEndAddress))
             {
