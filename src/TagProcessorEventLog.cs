@@ -258,7 +258,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         public CompletionStatus RequestEventLogHeader(IDevice device)
         {
             // 1. Read the event log header
-            ResultToPlugin results = device.Send(new RequestFromPluginModbusRead(EventHeaderAddress, (UInt16)18));
+            ResultToPlugin results = device.Send(new RequestFromPluginModbusRead(EventHeaderAddress, 18));
 
             if (results.IsOkay)
             {
@@ -268,8 +268,8 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                 // truncated to 16 bits. The most recent entry is at word 5 and the first entry at
                 // word 6.
                 ActualNumberOfEvents = (UInt16)ModbusUtilities.GetUInt32(dataBlock, 2);
-                MostRecentEventNumber = (UInt16)ModbusUtilities.GetUInt16(dataBlock, 5);
-                FirstEventEntryNumber = (UInt16)ModbusUtilities.GetUInt16(dataBlock, 6);
+                MostRecentEventNumber = ModbusUtilities.GetUInt16(dataBlock, 5);
+                FirstEventEntryNumber = ModbusUtilities.GetUInt16(dataBlock, 6);
                 (device.Device as DeviceIFL12).LastEventPollingTime = DateTime.Now.Ticks;
 
                 return results.Status;
@@ -320,7 +320,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         /// Retrieves the Event Count and Event Start Address from the header file
         /// </summary>
         /// <returns>Key: Event Count, Value = Event Start Address.</returns>
-        public System.Collections.Generic.KeyValuePair<Int32, Int32> GetEventCountAndEventStartAddress()
+        public KeyValuePair<Int32, Int32> GetEventCountAndEventStartAddress()
         {
             Int32 totalRecordsCount = 0;
             // Fist event number start from the first() position.
@@ -442,7 +442,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             // Both count and address are 0-based defaults when neither branch matches. For
             // example, if more than 240 events are reported with a most recent number of 240 or
             // less, the result is 0 records at 20002.
-            return new System.Collections.Generic.KeyValuePair<Int32, Int32>(totalRecordsCount, startOffSetAddress);
+            return new KeyValuePair<Int32, Int32>(totalRecordsCount, startOffSetAddress);
         }
 
         /// <summary>
@@ -604,25 +604,25 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
         {
             // Only the low 7 bits hold the two-digit year, which the invariant calendar expands to
             // four digits.
-            Int32 year = CultureInfo.InvariantCulture.Calendar.ToFourDigitYear((Int32)dateTimeBlock[0] & 0x07F);
-            Int32 month = (Int32)(dateTimeBlock[1] >> 8) & 0x0000000F;
-            Int32 day = (Int32)dateTimeBlock[1] & 0x0000001F;
-            Int32 hour = (Int32)(dateTimeBlock[2] >> 8) & 0x0000001F;
-            Int32 minutes = (Int32)dateTimeBlock[2] & 0x0000003F;
+            Int32 year = CultureInfo.InvariantCulture.Calendar.ToFourDigitYear(dateTimeBlock[0] & 0x07F);
+            Int32 month = (dateTimeBlock[1] >> 8) & 0x0000000F;
+            Int32 day = dateTimeBlock[1] & 0x0000001F;
+            Int32 hour = (dateTimeBlock[2] >> 8) & 0x0000001F;
+            Int32 minutes = dateTimeBlock[2] & 0x0000003F;
             // The last word holds milliseconds within the minute. For example, 59500 gives 59
             // seconds and 500000 microseconds.
-            Int32 seconds = (Int32)dateTimeBlock[3] / 1000;
-            Int32 microSeconds = (Int32)(dateTimeBlock[3] % 1000) * 1000;
+            Int32 seconds = dateTimeBlock[3] / 1000;
+            Int32 microSeconds = (dateTimeBlock[3] % 1000) * 1000;
 
             //If seconds are average of 60 then only 59 has been stored in the device
-            if (seconds == DefaultEventReadRequest)
+            if (seconds == 60)
             {
                 seconds = 0;
                 minutes += 1;
             }
 
             //If minutes are average of 60 then only 59 has been stored in the device
-            if (minutes == DefaultEventReadRequest)
+            if (minutes == 60)
             {
                 minutes = 0;
                 hour += 1;
@@ -658,8 +658,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
             // 10000
             else if ((regAddress >= ResistanceStartAddress) && (regAddress <= ResistanceEndAddress))
             {
-                // This is the same value as CauseLabelStartHandle + 1.
-                return ((179306752 + 1).ToString());
+                return ((CauseLabelStartHandle + 1).ToString());
             }
 
             // in case there is no pattern found the send null.
@@ -777,7 +776,7 @@ namespace MELSALIO.DataAcquisition.DeviceDrivers.IFL12
                 // Maps each two-register status slot to a resistance address. For example, 1112
                 // gives 10000, 1114 gives 10002, and 1134 gives 10022. Odd addresses round down to
                 // the same slot.
-                return (10000 + (statusSlotIndex * 2)).ToString(); //10000, 10002, ..., 10022
+                return (ResistanceStartAddress + (statusSlotIndex * 2)).ToString(); //10000, 10002, ..., 10022
             }
             else if ((regAddress >= ResistanceStartAddress) && (regAddress <= ResistanceEndAddress))
             {
